@@ -1,0 +1,9 @@
+namespace prjstart
+{
+	public class Employee
+	{
+		public string FullName;
+		public string Email;
+		public string Password;
+	}
+}

@@ -1,0 +1,246 @@
+using System;
+using System.ComponentModel;
+using System.Data;
+using System.Web.UI;
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+using System.Configuration;
+using System.Data.SqlClient;
+
+namespace prjstart
+{
+	/// <summary>
+	/// Summary description for addproductsubcategories.
+	/// </summary>
+	public class addproductsubcategories : System.Web.UI.Page
+	{
+		protected System.Web.UI.WebControls.Button Button1;
+		protected System.Web.UI.WebControls.Label catsuc;
+		protected System.Web.UI.WebControls.Button Cancel;
+		protected System.Web.UI.WebControls.Button cmdnew;
+		protected System.Web.UI.WebControls.Label Label1;
+		protected System.Web.UI.WebControls.Label Label3;
+		protected System.Web.UI.WebControls.TextBox txtSubCategoryName;
+		protected System.Web.UI.WebControls.DropDownList cmbCategoryName;
+		protected System.Web.UI.WebControls.Label Label6;
+		protected System.Web.UI.WebControls.Label Label2;
+
+		private string strMode="";
+		private string strcatid = "";
+
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			DataTable objDtable = new DataTable(); // object for datatable
+			
+
+			try
+			{
+				// get passed parameters
+				if (Request.QueryString.Count > 0) 
+				{
+					if (Request.QueryString["ParentCode"].CompareTo(null) == 1) strcatid = Request.QueryString["ParentCode"].ToString(); else strcatid = "";
+					if (Request.QueryString["Mode"].CompareTo(null) == 1) strMode = Request.QueryString["Mode"].ToString(); else strMode = "Add";
+				}
+				else
+				{
+					strcatid = "";
+					strMode = "Add";
+				}
+
+				if (!IsPostBack) // Page loaded for first time
+				{	
+					SqlConnection objCon=new SqlConnection(ConfigurationSettings.AppSettings["ConnectionString"]);
+                    SqlCommand objCmd = new SqlCommand("Select categoryid,categoryname from productcategories", objCon);
+
+					// Open connection and execute sql query
+					
+					objCon.Open();
+					SqlDataReader objdr=objCmd.ExecuteReader(CommandBehavior.CloseConnection);
+
+					// Bind resultset with dropdown														
+					cmbCategoryName.DataSource = objdr;
+					cmbCategoryName.DataBind();
+					cmbCategoryName.Items.Insert(0,"---Select---");						
+					if (strMode.CompareTo("Edit") == 0)
+					{
+						objDtable = GetMasterData(); // Get subcategory data to edit
+						FillMasterData(objDtable); // Fill subcategory values in to controls
+						EnableControls(false);
+					}
+				
+					if (strMode.CompareTo("Add") == 0)
+						newCategoryName();
+				}
+			}
+			catch(Exception ex)
+			{
+				Console.WriteLine(ex.Message);
+			}
+		}
+
+		#region Web Form Designer generated code
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: This call is required by the ASP.NET Web Form Designer.
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// Required method for Designer support - do not modify
+		/// the contents of this method with the code editor.
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.cmbCategoryName.SelectedIndexChanged += new System.EventHandler(this.cmbCategoryName_SelectedIndexChanged);
+			this.txtSubCategoryName.TextChanged += new System.EventHandler(this.txtCategoryName_TextChanged);		
+			this.cmdnew.Click += new System.EventHandler(this.cmdnew_Click);
+			this.Button1.Click += new System.EventHandler(this.Button1_Click);
+			this.Cancel.Click += new System.EventHandler(this.Cancel_Click);
+			this.Load += new System.EventHandler(this.Page_Load);
+
+		}
+		#endregion
+
+		private DataTable GetMasterData()
+		{
+			DataTable objDtable=new DataTable();
+			try
+			{
+
+				SqlConnection objConn=new SqlConnection(ConfigurationSettings.AppSettings["ConnectionString"]);
+				string strQuery="Select ps.internalproductsubcategoryid,ps.categoryid,ps.categorysubname from productsubcategory ps where  ps.internalproductsubcategoryid = @subcategoryid";
+				SqlDataAdapter objSqlAdp=new SqlDataAdapter(strQuery,objConn);
+				objSqlAdp.SelectCommand.Parameters.AddWithValue("@subcategoryid", strcatid);
+				objSqlAdp.Fill(objDtable);
+			}
+			catch(Exception ex)
+			{
+				Console.WriteLine(ex.Message);
+			}
+			return objDtable;
+		}
+		private void newCategoryName()
+		{
+			ClearControls();
+		}
+		private void FillMasterData(DataTable cattable)
+		{							
+			try
+			{
+				if (cattable.Rows.Count > 0)
+				{
+					// Load record values to controls
+												
+					strcatid = cattable.Rows[0][0].ToString(); 
+					cmbCategoryName.SelectedIndex = cmbCategoryName.Items.IndexOf(cmbCategoryName.Items.FindByValue(cattable.Rows[0][1].ToString()));
+					txtSubCategoryName.Text = cattable.Rows[0][2].ToString();
+						
+				}
+			}
+			catch(Exception ex)
+			{
+				Console.WriteLine(ex.Message);
+			}
+		}
+
+		private void ClearControls()
+		{	
+			cmbCategoryName.SelectedIndex = -1;
+			txtSubCategoryName.Text ="";
+		}
+					
+		private void EnableControls(bool blnStatus)
+		{			
+			cmbCategoryName.Enabled = blnStatus;
+			txtSubCategoryName.Enabled = blnStatus;
+		}
+		private bool validation()
+		{
+
+            
+
+			bool ok = true;
+			string errormessage = "";
+			
+			
+			if (cmbCategoryName.SelectedItem.Value.CompareTo("---Select---") == 0)
+			{
+				errormessage = "Please enter the category name";
+				ok = false;
+			}
+			if (txtSubCategoryName.Text.CompareTo("") == 0)
+			{
+				errormessage = "Please enter the subcategory name";
+				ok = false;
+			}
+			// show error message
+			if (errormessage.CompareTo("") == 1)
+			{
+                 errormessage = "The following error/s occured:\\n" + errormessage;
+				 RegisterStartupScript("ClosePopUp", "<script>ShowMessage('"+ errormessage + "');</script>") ;
+			}
+		
+			return ok;
+			
+		}
+
+		private void Button1_Click(object sender, System.EventArgs e)
+		{
+			if (validation())
+			{
+                adminfunctions ad=new adminfunctions();
+				string subcatsucess =ad.addproductsubcategories(cmbCategoryName.SelectedIndex.ToString(),txtSubCategoryName.Text);
+                string id;
+				string url;
+				if(subcatsucess!=null)
+				{
+					id=subcatsucess;
+                    url="addproductsubcategories.aspx?Mode=Edit&ParentCode=";
+					url+=id;
+					Response.Redirect(url);
+				}
+			}			
+		}
+
+		private void txtCategoryName_TextChanged(object sender, System.EventArgs e)
+		{
+		    
+		    
+		}
+
+		private void Cancel_Click(object sender, System.EventArgs e)
+		{
+			Response.Redirect("adminpage.aspx");
+		}
+
+		private void cmdnew_Click(object sender, System.EventArgs e)
+		{
+			string strU="";
+			try
+			{
+				strU = "addproductsubcategories.aspx?Mode=Add&ParentCode=0";
+				Response.Redirect(strU);
+            
+			}
+			catch(Exception exx)
+			{
+				Console.WriteLine(exx.Message.ToString());
+			}
+		}
+		private void DropDownList1_SelectedIndexChanged(object sender, System.EventArgs e)
+		{
+		
+
+		}
+
+		private void cmbCategoryName_SelectedIndexChanged(object sender, System.EventArgs e)
+		{
+
+		}
+	}
+}

@@ -1,0 +1,31 @@
+using System;
+using System.Data.SqlClient;
+using System.Web;
+namespace prjstart
+{
+     public class cyvitiadb
+	{
+		      public string getuserid()
+			{
+				HttpContext context=HttpContext.Current;
+				if(context.User.Identity.Name !="")
+				{
+					return context.User.Identity.Name;
+				}
+				else
+				{
+					if(context.Request.Cookies["vijaycookie"] !=null)
+					{
+						return context.Request.Cookies["vijaycookie"].Value;
+					}
+				
+					else
+					{
+						Guid tempCartId=Guid.NewGuid();
+						context.Response.Cookies["vijaycookie"].Value=tempCartId.ToString();
+						return tempCartId.ToString();
+					}
+				}
+			}
+	}
+}
