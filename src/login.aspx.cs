@@ -105,7 +105,7 @@ namespace prjstart {
 				Shoppingfunct cart=new Shoppingfunct();
 				// The anonymous cart id is read before login so that cart can be moved to the
 				// account afterwards.
-				string tid=cart.getshoppingcart();
+				string tid=new cyvitiadb().getuserid();
 				Employeedb objlogindb=new Employeedb();
 				// The password goes through the same encryptpass.protectpassword call the register
 				// page uses when storing it. Both must stay in step or no login will match.

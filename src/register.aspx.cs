@@ -159,7 +159,7 @@ namespace prjstart {
 			
 				// The anonymous cart id is read before the account is created, so the cart can be
 				// migrated to the new id.
-				string tid=cart.getshoppingcart();
+				string tid=new cyvitiadb().getuserid();
 
 				Employeedb obj = new Employeedb();
 				// Uses the same protectpassword call as login so the stored value matches later
@@ -170,7 +170,7 @@ namespace prjstart {
 				// message.
 				if(idobj !="")
 				{
-					FormsAuthentication.SetAuthCookie(tid,false);
+					FormsAuthentication.SetAuthCookie(idobj,false);
 					cart.MigrateCart(tid,Convert.ToInt32(idobj));
 					// Values are HTML-encoded here because registersuccessful.aspx assigns them to
 					// Label.Text, which renders as raw markup.

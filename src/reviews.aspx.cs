@@ -123,7 +123,7 @@ namespace prjstart {
 					strproductid = prodtable.Rows[0][0].ToString();
 					txtCustomerName.Text = prodtable.Rows[0][2].ToString();	
 					txtEmail.Text = prodtable.Rows[0][3].ToString();																							
-					cmbRating.SelectedItem.Text  = Convert.ToString(cmbRating.Items.IndexOf(cmbRating.Items.FindByText(prodtable.Rows[0][4].ToString())));										
+					cmbRating.SelectedIndex = cmbRating.Items.IndexOf(cmbRating.Items.FindByText(prodtable.Rows[0][4].ToString()));										
 					txtComments.Text = prodtable.Rows[0][5].ToString();
 				}
 			}

@@ -24,7 +24,7 @@ namespace Articles {
 			// Throws when "ID" is absent, because ToString is called on a null value.
 			strKey = Request.QueryString["ID"].ToString();
 
-			System.Data.SqlClient.SqlConnection oConn = new System.Data.SqlClient.SqlConnection("initial catalog=Articles;user id=sa;password=;server=dralanor");
+			System.Data.SqlClient.SqlConnection oConn = new System.Data.SqlClient.SqlConnection(System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"]);
 
 			oConn.Open();
 
