@@ -1,0 +1,109 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace prjstart.Tests
+{
+	[Collection("site")]
+	public class AdminTests
+	{
+		[Fact]
+		public void AddCategoryShowsItSavedAndRefusesAnEmptyName()
+		{
+			var admin = Shop.Admin(out _);
+			admin.Get("addcategories.aspx");
+			Assert.Contains("ShowMessage('The following error/s occured:\\nPlease enter the category name')", admin.Post("Button1"));
+
+			string name = Shop.Unique("Mobiles");
+			Shop.AddCategory(admin, name);
+			Assert.Contains("Mode=Edit", admin.Url.Query);
+			Assert.Matches("<input[^>]*name=\"txtCategoryName\"[^>]*value=\"" + name + "\"[^>]*disabled", admin.Html);
+			admin.Post("cmdnew");
+			Assert.Contains("Mode=Add", admin.Url.Query);
+			Assert.DoesNotContain(name, admin.Html);
+		}
+
+		[Fact]
+		public void AddSubcategoryUnderACategory()
+		{
+			var admin = Shop.Admin(out _);
+			string category = Shop.Unique("Cameras");
+			string categoryId = Shop.AddCategory(admin, category);
+			admin.Get("addproductsubcategories.aspx");
+			Assert.Contains("<option value=\"" + categoryId + "\">" + category + "</option>", admin.Html);
+
+			string name = Shop.Unique("Brand");
+			Shop.AddSubcategory(admin, categoryId, name);
+			Assert.Contains("Mode=Edit", admin.Url.Query);
+			Assert.Matches("<option selected=\"selected\" value=\"" + categoryId + "\">", admin.Html);
+			Assert.Matches("name=\"txtSubCategoryName\"[^>]*value=\"" + name + "\"", admin.Html);
+		}
+
+		[Fact]
+		public void AddProductWithItsImageAndDate()
+		{
+			var admin = Shop.Admin(out _);
+			string categoryId = Shop.AddCategory(admin, Shop.Unique("Watches"));
+			string subId = Shop.AddSubcategory(admin, categoryId, Shop.Unique("Brand"));
+			admin.Get("WebForm3.aspx");
+			admin.Post("Submit1", file: ("File1", "watch.gif", "image/gif", Shop.Gif));
+			Assert.Contains("watch.gif", admin.Html);
+			Assert.Contains("callerr('Please enter the product code.\\nPlease enter the product name.\\nPlease enter the unit cost.\\n')", admin.Post("cmdOK"));
+
+			string id = Shop.AddProduct(admin, categoryId, subId, "Chrono", "1500");
+			Assert.Matches("^\\d+$", id);
+			Assert.Matches("name=\"txtProductName\"[^>]*value=\"Chrono\"[^>]*disabled", admin.Html);
+			Assert.Matches("name=\"txtDateAdded\"[^>]*value=\"[^\"]*2026", admin.Html);
+			Assert.Contains("<option selected=\"selected\" value=\"" + subId + "\">", admin.Html);
+		}
+
+		[Fact]
+		public void DatePickerReturnsTheChosenDate()
+		{
+			var admin = Shop.Admin(out _);
+			admin.Get("WebForm3.aspx");
+			Assert.Contains("CallDatePopup('txtDateAdded','200','290')", admin.Post("ImageButton1"));
+			admin.Get("normevex/Parent.aspx");
+			string day = ((int)(new DateTime(2026, 3, 5) - new DateTime(2000, 1, 1)).TotalDays).ToString();
+			admin.Post(null, new Dictionary<string, string> { ["__EVENTARGUMENT"] = day }, eventTarget: "myCalendar");
+			Assert.Contains("opener.dateField).value='05/Mar/2026'", admin.Html);
+		}
+
+		[Fact]
+		public void ChangePasswordStoresTheNewOne()
+		{
+			var admin = Shop.Admin(out string email);
+			string link = System.Net.WebUtility.HtmlDecode(Regex.Match(admin.Html, "href=\"(changepassword.aspx\\?identity=\\d+)\"").Groups[1].Value);
+			admin.Get(link);
+			Assert.Contains("ShowMessg()", admin.Post("cmdChange", new Dictionary<string, string> { ["txtPassword"] = "new1", ["txtConfirm"] = "new2" }));
+			admin.Post("cmdChange", new Dictionary<string, string> { ["txtPassword"] = "newpass", ["txtConfirm"] = "newpass" });
+			Assert.Contains("Password Changed", admin.Html);
+
+			Assert.Contains("You Don't seem to be registered", Shop.Login(new Browser(), email, "adminpass"));
+			var again = new Browser();
+			Shop.Login(again, email, "newpass");
+			Assert.EndsWith("adminpage.aspx", again.Url.AbsolutePath);
+		}
+
+		[Fact]
+		public void SalesReportIsStoredAsPdf()
+		{
+			string name = Shop.Unique("Reported");
+			var ids = Shop.Catalogue(out _, out _, (name, "250"));
+			var customer = Shop.Customer(out _);
+			customer.Get("addtocart.aspx?productID=" + ids[0]);
+			customer.Get("CheckOutpage.aspx");
+			customer.Post("Button1", new Dictionary<string, string> { ["cmbCard"] = "Visa", ["txtCardNumber"] = "4111111111111111" });
+
+			var admin = Shop.Admin(out _);
+			admin.Get("DispReport.aspx");
+			Assert.Contains("Report successfully stored", admin.Post("cmdGenerate"));
+			string pdf = File.ReadAllText(Path.Combine(Site.Repo, "src", "c:\\finalreport\\salesreport" + DateTime.Now.ToString("MMddyyyy") + ".pdf"));
+			Assert.StartsWith("%PDF-", pdf);
+			Assert.Contains(name, pdf);
+		}
+
+	}
+}

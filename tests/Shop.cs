@@ -1,0 +1,90 @@
+using System;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace prjstart.Tests
+{
+	/// Steps the tests share, each taken through the pages as a user does.
+	public static class Shop
+	{
+		/// A tiny GIF (1x1), as the product image upload takes it.
+		public static readonly byte[] Gif = Convert.FromBase64String("R0lGODlhAQABAIAAAP///wAAACH5BAEAAAAALAAAAAABAAEAAAICRAEAOw==");
+
+		public static string Unique(string prefix) { return prefix + Guid.NewGuid().ToString("N").Substring(0, 8); }
+
+		public static Browser Register(string name, string email, string password)
+		{
+			var b = new Browser();
+			b.Get("register.aspx");
+			b.Post("submit", new Dictionary<string, string> { ["Name"] = name, ["email"] = email, ["pass"] = password, ["confirmpassword"] = password });
+			return b;
+		}
+
+		public static string Login(Browser b, string email, string password, bool remember = false)
+		{
+			b.Get("login.aspx");
+			var fields = new Dictionary<string, string> { ["email"] = email, ["password"] = password };
+			if (remember) fields["chkRemember"] = "on";
+			return b.Post("LoginBtn", fields);
+		}
+
+		/// A new customer, registered and logged in; returns the browser, its e-mail in email.
+		public static Browser Customer(out string email, Browser b = null)
+		{
+			email = Unique("c") + "@example.com";
+			Register("Customer", email, "secret");
+			b = b ?? new Browser();
+			Login(b, email, "secret");
+			return b;
+		}
+
+		/// A new user named admin, logged in on adminpage.aspx.
+		public static Browser Admin(out string email)
+		{
+			email = Unique("admin") + "@example.com";
+			var b = Register("admin", email, "adminpass");
+			Login(b, email, "adminpass");
+			Assert.EndsWith("adminpage.aspx", b.Url.AbsolutePath);
+			return b;
+		}
+
+		public static string AddCategory(Browser admin, string name)
+		{
+			admin.Get("addcategories.aspx");
+			admin.Post("Button1", new Dictionary<string, string> { ["txtCategoryName"] = name });
+			return Regex.Match(admin.Url.Query, "ParentCode=(\\d+)").Groups[1].Value;
+		}
+
+		public static string AddSubcategory(Browser admin, string categoryId, string name)
+		{
+			admin.Get("addproductsubcategories.aspx");
+			admin.Post("Button1", new Dictionary<string, string> { ["cmbCategoryName"] = categoryId, ["txtSubCategoryName"] = name });
+			return Regex.Match(admin.Url.Query, "ParentCode=(\\d+)").Groups[1].Value;
+		}
+
+		/// Uploads the image, picks category and subcategory, saves; returns the new product's id.
+		public static string AddProduct(Browser admin, string categoryId, string subcategoryId, string name, string cost, string description = "A fine product")
+		{
+			admin.Get("WebForm3.aspx");
+			admin.Post("Submit1", file: ("File1", "product.gif", "image/gif", Gif));
+			admin.Post(null, new Dictionary<string, string> { ["cmbCategoryName"] = categoryId }, eventTarget: "cmbCategoryName");
+			admin.Post("cmdOK", new Dictionary<string, string> {
+				["txtProductCode"] = "M-" + name, ["txtProductName"] = name, ["txtunitcost"] = cost,
+				["txtproductdescripton"] = description, ["cmbSubCategoryName"] = subcategoryId, ["txtDateAdded"] = "14/Dec/2026" });
+			return Regex.Match(admin.Url.Query, "ParentCode=(\\d+)").Groups[1].Value;
+		}
+
+		/// A category with one subcategory holding the given products; returns their ids.
+		public static string[] Catalogue(out string categoryId, out string subcategoryId, params (string Name, string Cost)[] products)
+		{
+			var admin = Admin(out _);
+			categoryId = AddCategory(admin, Unique("Category"));
+			subcategoryId = AddSubcategory(admin, categoryId, Unique("Brand"));
+			var ids = new string[products.Length];
+			for (int i = 0; i < products.Length; i++)
+				ids[i] = AddProduct(admin, categoryId, subcategoryId, products[i].Name, products[i].Cost);
+			return ids;
+		}
+	}
+}
