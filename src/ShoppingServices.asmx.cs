@@ -65,7 +65,7 @@ namespace prjstart
 			SqlDataAdapter mydataadapter=new SqlDataAdapter(strsql,conn);
 			mydataadapter.SelectCommand.Parameters.Add(new SqlParameter("@customerid",cusid));
 			mydataadapter.SelectCommand.Parameters.Add(new SqlParameter("@orderid",orderid));
-			DataTable mytable=new DataTable();
+			DataTable mytable=new DataTable("CheckStatus");
 			mydataadapter.Fill(mytable);
 			return mytable;
 
