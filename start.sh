@@ -20,6 +20,7 @@ if [ "${PRJSTART_MAIL_SINK:-1}" != 0 ]; then
 fi
 fastcgi-mono-server4 /applications=/prjstart:"$root/src/" /socket=tcp:127.0.0.1:9000 &
 nginx -c "$root/conf/nginx.conf" &
-until curl -s -o /dev/null http://localhost/prjstart/login.aspx; do sleep 1; done
+for i in $(seq 120); do curl -sf -o /dev/null http://localhost/prjstart/login.aspx && break; sleep 1; done
+curl -sf -o /dev/null http://localhost/prjstart/login.aspx || { echo "the site did not start" >&2; exit 1; }
 echo "prjstart is running: http://localhost/prjstart/login.aspx"
 wait

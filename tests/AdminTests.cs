@@ -19,7 +19,8 @@ namespace prjstart.Tests
 			string name = Shop.Unique("Mobiles");
 			Shop.AddCategory(admin, name);
 			Assert.Contains("Mode=Edit", admin.Url.Query);
-			Assert.Matches("<input[^>]*name=\"txtCategoryName\"[^>]*value=\"" + name + "\"[^>]*disabled", admin.Html);
+			Assert.Contains("value=\"" + name + "\"", admin.Tag("txtCategoryName"));
+			Assert.Contains("disabled", admin.Tag("txtCategoryName"));
 			admin.Post("cmdnew");
 			Assert.Contains("Mode=Add", admin.Url.Query);
 			Assert.DoesNotContain(name, admin.Html);
@@ -38,7 +39,7 @@ namespace prjstart.Tests
 			Shop.AddSubcategory(admin, categoryId, name);
 			Assert.Contains("Mode=Edit", admin.Url.Query);
 			Assert.Matches("<option selected=\"selected\" value=\"" + categoryId + "\">", admin.Html);
-			Assert.Matches("name=\"txtSubCategoryName\"[^>]*value=\"" + name + "\"", admin.Html);
+			Assert.Contains("value=\"" + name + "\"", admin.Tag("txtSubCategoryName"));
 		}
 
 		[Fact]
@@ -54,8 +55,9 @@ namespace prjstart.Tests
 
 			string id = Shop.AddProduct(admin, categoryId, subId, "Chrono", "1500");
 			Assert.Matches("^\\d+$", id);
-			Assert.Matches("name=\"txtProductName\"[^>]*value=\"Chrono\"[^>]*disabled", admin.Html);
-			Assert.Matches("name=\"txtDateAdded\"[^>]*value=\"[^\"]*2026", admin.Html);
+			Assert.Contains("value=\"Chrono\"", admin.Tag("txtProductName"));
+			Assert.Contains("disabled", admin.Tag("txtProductName"));
+			Assert.Matches("value=\"[^\"]*14[^\"]*2026", admin.Tag("txtDateAdded"));
 			Assert.Contains("<option selected=\"selected\" value=\"" + subId + "\">", admin.Html);
 		}
 
@@ -66,9 +68,10 @@ namespace prjstart.Tests
 			admin.Get("WebForm3.aspx");
 			Assert.Contains("CallDatePopup('txtDateAdded','200','290')", admin.Post("ImageButton1"));
 			admin.Get("normevex/Parent.aspx");
-			string day = ((int)(new DateTime(2026, 3, 5) - new DateTime(2000, 1, 1)).TotalDays).ToString();
+			var fifth = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 5);
+			string day = ((int)(fifth - new DateTime(2000, 1, 1)).TotalDays).ToString();
 			admin.Post(null, new Dictionary<string, string> { ["__EVENTARGUMENT"] = day }, eventTarget: "myCalendar");
-			Assert.Contains("opener.dateField).value='05/Mar/2026'", admin.Html);
+			Assert.Contains("opener.dateField).value='" + fifth.ToString("dd/MMM/yyyy", System.Globalization.CultureInfo.InvariantCulture) + "'", admin.Html);
 		}
 
 		[Fact]
@@ -100,7 +103,7 @@ namespace prjstart.Tests
 			var admin = Shop.Admin(out _);
 			admin.Get("DispReport.aspx");
 			Assert.Contains("Report successfully stored", admin.Post("cmdGenerate"));
-			string pdf = File.ReadAllText(Path.Combine(Site.Repo, "src", "c:\\finalreport\\salesreport" + DateTime.Now.ToString("MMddyyyy") + ".pdf"));
+			string pdf = File.ReadAllText(Path.Combine(Site.Repo, "c:\\finalreport\\salesreport" + DateTime.Now.ToString("MMddyyyy") + ".pdf"));
 			Assert.StartsWith("%PDF-", pdf);
 			Assert.Contains(name, pdf);
 		}

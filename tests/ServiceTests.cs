@@ -24,7 +24,8 @@ namespace prjstart.Tests
 			Assert.Contains(name, b.Html);
 			b.Post("cmbSend", new Dictionary<string, string> { ["txtCustomerName"] = "Vera", ["txtEmail"] = "vera@example.com", ["cmbRating"] = "4", ["txtComments"] = "Works well" });
 			Assert.Contains("Mode=Edit", b.Url.Query);
-			Assert.Matches("name=\"txtCustomerName\"[^>]*value=\"Vera\"[^>]*disabled", b.Html);
+			Assert.Contains("value=\"Vera\"", b.Tag("txtCustomerName"));
+			Assert.Contains("disabled", b.Tag("txtCustomerName"));
 			Assert.Contains("<option selected=\"selected\" value=\"4\">4</option>", b.Html);
 			b.Post("cmdnew");
 			Assert.Contains("Mode=Add", b.Url.Query);
@@ -49,8 +50,8 @@ namespace prjstart.Tests
 			Assert.True(mail.Wait(TimeSpan.FromSeconds(30)));
 			listener.Stop();
 			Assert.EndsWith("emailsuccessful.aspx", b.Url.AbsolutePath);
-			Assert.Contains("MAIL FROM:<sam@example.com>", mail.Result);
-			Assert.Contains("RCPT TO:<friend@example.com>", mail.Result);
+			Assert.Matches("MAIL FROM: ?<sam@example.com>", mail.Result);
+			Assert.Matches("RCPT TO: ?<friend@example.com>", mail.Result);
 			Assert.Contains("Subject: Look at this", mail.Result);
 			Assert.Contains("productdetails.aspx?productId=" + ids[0], mail.Result);
 			b.Post("Button1");

@@ -17,7 +17,7 @@ namespace prjstart.Tests
 			b.Get("default.aspx");
 			Assert.Contains("productdetails.aspx?productID=" + ids[0], b.Html);
 			Assert.Single(Regex.Matches(b.Html, "<h3>Our pick</h3>\\s*<table[^>]*>\\s*<tr>\\s*<td>\\s*<a href='productdetails.aspx\\?productID=\\d+'"));
-			string index = Regex.Match(b.Html, "brands.aspx\\?CategoryID=" + categoryId + "&amp;selection=(\\d+)").Groups[1].Value;
+			string index = Regex.Match(b.Html, "brands.aspx\\?CategoryID=" + categoryId + "&selection=(\\d+)").Groups[1].Value;
 
 			b.Get("brands.aspx?CategoryID=" + categoryId + "&selection=" + index);
 			b.Get(Regex.Match(b.Html, "othermobiles.aspx\\?brandID=" + subId).Value);
@@ -131,7 +131,7 @@ namespace prjstart.Tests
 
 		private static string[] Quantities(Browser b)
 		{
-			return Regex.Matches(b.Html, "name=\"[^\"]*txtQuantity\"[^>]*value=\"(\\d+)\"").Select(m => m.Groups[1].Value).ToArray();
+			return Regex.Matches(b.Html, "<input[^>]*value=\"(\\d+)\"[^>]*name=\"[^\"]*txtQuantity\"").Select(m => m.Groups[1].Value).ToArray();
 		}
 
 		private static string HeaderPrefix(string html)

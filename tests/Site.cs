@@ -97,6 +97,12 @@ namespace prjstart.Tests
 			return Send(new HttpRequestMessage(HttpMethod.Post, new Uri(Url, action)) { Content = content });
 		}
 
+		/// The input tag of the given name, as the page rendered it.
+		public string Tag(string name)
+		{
+			return Regex.Match(Html, "<input[^>]*name=\"" + Regex.Escape(name) + "\"[^>]*>").Value;
+		}
+
 		/// The values a browser would send for the page's form, before any change.
 		public Dictionary<string, string> Fields()
 		{
