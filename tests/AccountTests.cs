@@ -49,6 +49,7 @@ namespace prjstart.Tests
 			Assert.Contains("You Don't seem to be registered", Shop.Login(b, email, "wrong"));
 			Assert.Contains(" Hi Lalit ready to go on a Shopping spree??", Shop.Login(b, email, "right", remember: true));
 			Assert.EndsWith("default.aspx", b.Url.AbsolutePath);
+			Assert.True(b.Cookies.GetCookies(new System.Uri(Site.Root))["fullname"].Expires > System.DateTime.Now.AddDays(27));
 		}
 
 		[Fact]

@@ -65,6 +65,20 @@ namespace prjstart.Tests
 		}
 
 		[Fact]
+		public void CartFollowsTheVisitorThroughRegisteringToCheckout()
+		{
+			var ids = Shop.Catalogue(out _, out _, (Shop.Unique("New"), "45"));
+			var b = new Browser();
+			b.Get("addtocart.aspx?productID=" + ids[0]);
+			b.Get("register.aspx");
+			b.Post("submit", new Dictionary<string, string> { ["Name"] = "Newcomer", ["email"] = Shop.Unique("n") + "@example.com", ["pass"] = "pw", ["confirmpassword"] = "pw" });
+			b.Get("ShoppingCart1.aspx");
+			Assert.Contains("Grand Total  Rs 45", b.Html);
+			b.Get("CheckOutpage.aspx");
+			Assert.Matches("Your order number is \\d+", Pay(b, "Visa", "4111111111111111"));
+		}
+
+		[Fact]
 		public void CheckoutPlacesTheOrderOnlyWithAValidCard()
 		{
 			var ids = Shop.Catalogue(out _, out _, (Shop.Unique("Paid"), "75"));

@@ -53,12 +53,13 @@ namespace prjstart.Tests
 	public class Browser
 	{
 		private readonly HttpClient http;
+		public readonly CookieContainer Cookies = new CookieContainer();
 		public string Html = "";
 		public Uri Url;
 
 		public Browser()
 		{
-			http = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() });
+			http = new HttpClient(new HttpClientHandler { CookieContainer = Cookies });
 		}
 
 		public string Get(string path)
