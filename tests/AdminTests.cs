@@ -94,11 +94,7 @@ namespace prjstart.Tests
 		public void SalesReportIsStoredAsPdf()
 		{
 			string name = Shop.Unique("Reported");
-			var ids = Shop.Catalogue(out _, out _, (name, "250"));
-			var customer = Shop.Customer(out _);
-			customer.Get("addtocart.aspx?productID=" + ids[0]);
-			customer.Get("CheckOutpage.aspx");
-			customer.Post("Button1", new Dictionary<string, string> { ["cmbCard"] = "Visa", ["txtCardNumber"] = "4111111111111111" });
+			Shop.Order(name, "250", 1, out _, out _);
 
 			var admin = Shop.Admin(out _);
 			admin.Get("DispReport.aspx");

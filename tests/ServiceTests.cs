@@ -62,11 +62,7 @@ namespace prjstart.Tests
 		public void OrderStatusFromTheServiceAndItsPage()
 		{
 			string name = Shop.Unique("Tracked");
-			var ids = Shop.Catalogue(out _, out _, (name, "60"));
-			var b = Shop.Customer(out string email);
-			b.Get("addtocart.aspx?productID=" + ids[0]);
-			b.Get("CheckOutpage.aspx");
-			string order = Regex.Match(ShoppingTests.Pay(b, "Visa", "4111111111111111"), "order number is (\\d+)").Groups[1].Value;
+			string order = Shop.Order(name, "60", 1, out _, out string email);
 
 			var soap = "<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body>" +
 				"<CheckStatus xmlns=\"http://tempuri.org/\"><emailaddress>" + email + "</emailaddress><orderid>" + order + "</orderid></CheckStatus></soap:Body></soap:Envelope>";

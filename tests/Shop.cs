@@ -75,6 +75,17 @@ namespace prjstart.Tests
 			return Regex.Match(admin.Url.Query, "ParentCode=(\\d+)").Groups[1].Value;
 		}
 
+		/// A new customer's order, paid by card, of a new product; returns the order number.
+		public static string Order(string product, string cost, int quantity, out Browser customer, out string email)
+		{
+			var ids = Catalogue(out _, out _, (product, cost));
+			customer = Customer(out email);
+			for (int i = 0; i < quantity; i++) customer.Get("addtocart.aspx?productID=" + ids[0]);
+			customer.Get("CheckOutpage.aspx");
+			customer.Post("Button1", new Dictionary<string, string> { ["cmbCard"] = "Visa", ["txtCardNumber"] = "4111111111111111" });
+			return Regex.Match(customer.Html, "order number is (\\d+)").Groups[1].Value;
+		}
+
 		/// A category with one subcategory holding the given products; returns their ids.
 		public static string[] Catalogue(out string categoryId, out string subcategoryId, params (string Name, string Cost)[] products)
 		{

@@ -118,12 +118,7 @@ namespace prjstart.Tests
 		public void AccountListsTheOrderAndItsDetails()
 		{
 			string name = Shop.Unique("Ordered");
-			var ids = Shop.Catalogue(out _, out _, (name, "40"));
-			var b = Shop.Customer(out _);
-			b.Get("addtocart.aspx?productID=" + ids[0]);
-			b.Get("addtocart.aspx?productID=" + ids[0]);
-			b.Get("CheckOutpage.aspx");
-			string order = Regex.Match(Pay(b, "Visa", "4111111111111111"), "order number is (\\d+)").Groups[1].Value;
+			string order = Shop.Order(name, "40", 2, out Browser b, out _);
 
 			b.Get("Account.aspx");
 			Assert.Contains("orderdetails.aspx?OrderID=" + order, b.Html);
