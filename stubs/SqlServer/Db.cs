@@ -170,8 +170,6 @@ class Db
             if (st == "" || Regex.IsMatch(st, @"^set\s+[^@]", I)) continue;
             if ((m = Regex.Match(st, @"^set\s+(@\w+)\s*=\s*(.*)$", IS)).Success)
                 Set(vars, m.Groups[1].Value, Query("select " + m.Groups[2].Value, vars).rows.FirstOrDefault()?[0]);
-            else if ((m = Regex.Match(st, @"^declare\s+(@\w+)\s+(\w+(?:\s*\([^)]*\))?)", IS)).Success)
-                vars[m.Groups[1].Value] = new Var { Type = m.Groups[2].Value.ToLowerInvariant() };
             else if (Regex.IsMatch(st, @"^select\s+@\w+\s*=", I))
             {
                 var items = Split(st, ',', 6, true, out int end).Select(x => Regex.Match(x, @"^\s*(@\w+)\s*=\s*(.*)$", RegexOptions.Singleline)).ToList();
