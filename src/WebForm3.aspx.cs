@@ -363,7 +363,7 @@ namespace prjstart
 		private bool chkimgupload()
 		{
 
-			Label2.Text=Session["Image"].ToString();
+			Label2.Text=Convert.ToString(Session["Image"]);
 			if(Label2.Text == "")
 			{
 				RegisterStartupScript("chkup","<script>callme();</script>");

@@ -49,6 +49,11 @@ namespace prjstart.Tests
 			string categoryId = Shop.AddCategory(admin, Shop.Unique("Watches"));
 			string subId = Shop.AddSubcategory(admin, categoryId, Shop.Unique("Brand"));
 			admin.Get("WebForm3.aspx");
+			admin.Post(null, new Dictionary<string, string> { ["cmbCategoryName"] = categoryId }, eventTarget: "cmbCategoryName");
+			Assert.Contains("<script>callme();</script>", admin.Post("cmdOK", new Dictionary<string, string> { ["txtProductCode"] = "M-None",
+				["txtProductName"] = "None", ["txtunitcost"] = "10", ["cmbSubCategoryName"] = subId, ["txtDateAdded"] = "14/Dec/2026" }));
+			Assert.DoesNotContain("ParentCode", admin.Url.Query);
+			admin.Get("WebForm3.aspx");
 			admin.Post("Submit1", file: ("File1", "watch.gif", "image/gif", Shop.Gif));
 			Assert.Contains("watch.gif", admin.Html);
 			Assert.Contains("callerr('Please enter the product code.\\nPlease enter the product name.\\nPlease enter the unit cost.\\n')", admin.Post("cmdOK"));
