@@ -118,15 +118,15 @@ namespace CrystalDecisions.CrystalReports.Engine
 			foreach (string line in lines)
 				text.Append('(').Append(line.Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)")).Append(") Tj T*\n");
 			text.Append("ET");
+			var enc = Encoding.GetEncoding(1252);
 			string[] objects = {
 				"<< /Type /Catalog /Pages 2 0 R >>",
 				"<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
 				"<< /Type /Page /Parent 2 0 R /MediaBox [0 0 595 842] /Resources << /Font << /F1 4 0 R >> >> /Contents 5 0 R >>",
 				"<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica >>",
-				"<< /Length " + Encoding.GetEncoding(1252).GetByteCount(text.ToString()) + " >>\nstream\n" + text + "\nendstream" };
+				"<< /Length " + enc.GetByteCount(text.ToString()) + " >>\nstream\n" + text + "\nendstream" };
 			var pdf = new StringBuilder("%PDF-1.4\n");
 			var offsets = new List<int>();
-			var enc = Encoding.GetEncoding(1252);
 			for (int i = 0; i < objects.Length; i++)
 			{
 				offsets.Add(enc.GetByteCount(pdf.ToString()));
