@@ -48,10 +48,8 @@ namespace prjstart.Tests
 			var admin = Shop.Admin(out _);
 			string categoryId = Shop.AddCategory(admin, Shop.Unique("Watches"));
 			string subId = Shop.AddSubcategory(admin, categoryId, Shop.Unique("Brand"));
-			admin.Get("WebForm3.aspx");
-			admin.Post(null, new Dictionary<string, string> { ["cmbCategoryName"] = categoryId }, eventTarget: "cmbCategoryName");
-			Assert.Contains("<script>callme();</script>", admin.Post("cmdOK", new Dictionary<string, string> { ["txtProductCode"] = "M-None",
-				["txtProductName"] = "None", ["txtunitcost"] = "10", ["cmbSubCategoryName"] = subId, ["txtDateAdded"] = "14/Dec/2026" }));
+			Shop.AddProduct(admin, categoryId, subId, "None", "10", upload: false);
+			Assert.Contains("<script>callme();</script>", admin.Html);
 			Assert.DoesNotContain("ParentCode", admin.Url.Query);
 			admin.Get("WebForm3.aspx");
 			admin.Post("Submit1", file: ("File1", "watch.gif", "image/gif", Shop.Gif));

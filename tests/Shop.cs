@@ -63,11 +63,11 @@ namespace prjstart.Tests
 			return Regex.Match(admin.Url.Query, "ParentCode=(\\d+)").Groups[1].Value;
 		}
 
-		/// Uploads the image, picks category and subcategory, saves; returns the new product's id.
-		public static string AddProduct(Browser admin, string categoryId, string subcategoryId, string name, string cost, string description = "A fine product")
+		/// Uploads the image (unless upload is false), picks category and subcategory, saves; returns the new product's id.
+		public static string AddProduct(Browser admin, string categoryId, string subcategoryId, string name, string cost, string description = "A fine product", bool upload = true)
 		{
 			admin.Get("WebForm3.aspx");
-			admin.Post("Submit1", file: ("File1", "product.gif", "image/gif", Gif));
+			if (upload) admin.Post("Submit1", file: ("File1", "product.gif", "image/gif", Gif));
 			admin.Post(null, new Dictionary<string, string> { ["cmbCategoryName"] = categoryId }, eventTarget: "cmbCategoryName");
 			admin.Post("cmdOK", new Dictionary<string, string> {
 				["txtProductCode"] = "M-" + name, ["txtProductName"] = name, ["txtunitcost"] = cost,
@@ -82,8 +82,13 @@ namespace prjstart.Tests
 			customer = Customer(out email);
 			for (int i = 0; i < quantity; i++) customer.Get("addtocart.aspx?productID=" + ids[0]);
 			customer.Get("CheckOutpage.aspx");
-			customer.Post("Button1", new Dictionary<string, string> { ["cmbCard"] = "Visa", ["txtCardNumber"] = "4111111111111111" });
-			return Regex.Match(customer.Html, "order number is (\\d+)").Groups[1].Value;
+			return Regex.Match(Pay(customer, "Visa", "4111111111111111"), "order number is (\\d+)").Groups[1].Value;
+		}
+
+		/// Pays on CheckOutpage.aspx with the given card; returns the page's answer.
+		public static string Pay(Browser b, string card, string number)
+		{
+			return b.Post("Button1", new Dictionary<string, string> { ["cmbCard"] = card, ["txtCardNumber"] = number });
 		}
 
 		/// A category with one subcategory holding the given products; returns their ids.

@@ -75,7 +75,7 @@ namespace prjstart.Tests
 			b.Get("ShoppingCart1.aspx");
 			Assert.Contains("Grand Total  Rs 45", b.Html);
 			b.Get("CheckOutpage.aspx");
-			Assert.Matches("Your order number is \\d+", Pay(b, "Visa", "4111111111111111"));
+			Assert.Matches("Your order number is \\d+", Shop.Pay(b, "Visa", "4111111111111111"));
 		}
 
 		[Fact]
@@ -86,8 +86,8 @@ namespace prjstart.Tests
 			b.Get("addtocart.aspx?productID=" + ids[0]);
 			b.Post("cmdCheckOut");
 			Assert.EndsWith("CheckOutpage.aspx", b.Url.AbsolutePath);
-			Assert.Contains("Order cancelled.Card not validated", Pay(b, "Visa", "4111111111111112"));
-			Assert.Matches("Card validated.Thank you for purchasing .Your order number is \\d+", Pay(b, "Visa", "4111111111111111"));
+			Assert.Contains("Order cancelled.Card not validated", Shop.Pay(b, "Visa", "4111111111111112"));
+			Assert.Matches("Card validated.Thank you for purchasing .Your order number is \\d+", Shop.Pay(b, "Visa", "4111111111111111"));
 			b.Get("ShoppingCart1.aspx");
 			Assert.Contains("You have no items in your cart", b.Html);
 		}
@@ -111,7 +111,7 @@ namespace prjstart.Tests
 			var (b, product) = cardBuyer.Value;
 			b.Get("addtocart.aspx?productID=" + product);
 			b.Get("CheckOutpage.aspx");
-			Assert.Contains(valid ? "Card validated" : "Order cancelled", Pay(b, card, number));
+			Assert.Contains(valid ? "Card validated" : "Order cancelled", Shop.Pay(b, card, number));
 		}
 
 		[Fact]
@@ -132,11 +132,6 @@ namespace prjstart.Tests
 
 		private static readonly System.Lazy<(Browser, string)> cardBuyer = new System.Lazy<(Browser, string)>(() =>
 			(Shop.Customer(out _), Shop.Catalogue(out _, out _, (Shop.Unique("Card"), "5"))[0]));
-
-		public static string Pay(Browser b, string card, string number)
-		{
-			return b.Post("Button1", new Dictionary<string, string> { ["cmbCard"] = card, ["txtCardNumber"] = number });
-		}
 
 		private static string[] Quantities(Browser b)
 		{

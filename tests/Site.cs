@@ -78,7 +78,7 @@ namespace prjstart.Tests
 			if (eventTarget != null) fields["__EVENTTARGET"] = eventTarget;
 			if (button != null)
 			{
-				var input = Regex.Match(Html, "<input[^>]*name=\"" + Regex.Escape(button) + "\"[^>]*>").Value;
+				var input = Tag(button);
 				if (Attr(input, "type") == "image") { fields[button + ".x"] = "1"; fields[button + ".y"] = "1"; }
 				else fields[button] = Attr(input, "value") ?? "";
 			}
