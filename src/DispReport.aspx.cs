@@ -50,7 +50,7 @@ namespace prjstart
 			string strFileStored = "";
 			// Executing Query to populate Report Table
 			string strQuery = "select od.productid, od.unitcost,pr.modelname,sum(od.quantity)as Quantity,(od.unitcost * sum(od.quantity))as Subtotal " +
-				"from orderdetails od,products pr where pr.productid = od.productid group by od.quantity,pr.modelname,od.unitcost,od.productid";
+				"from orderdetails od,products pr where pr.productid = od.productid group by pr.modelname,od.unitcost,od.productid";
 
 			// Getting Report Name
 			string strReport = cmbReport.SelectedItem.Text;
@@ -61,7 +61,7 @@ namespace prjstart
             
 			strFileStored = objRp.CreateReport(strQuery,strReport);
 			if (strFileStored != "")
-				lblMessage.Text = "Report successfully stored in c:\\finalreports folder";
+				lblMessage.Text = "Report successfully stored in c:\\finalreport folder";
 			else
 				lblMessage.Text = "Some error in generating the report";
 				

@@ -153,6 +153,7 @@ namespace prjstart
             SqlDataReader mycom = comn.ExecuteReader(CommandBehavior.CloseConnection);
 			cmbCategoryName.DataSource = mycom;
 			cmbCategoryName.DataBind();
+			mycom.Close();
 			cmbCategoryName.Items.Insert(0,"---Select---");
       	}
 
@@ -214,11 +215,13 @@ namespace prjstart
 				selectedFile = File1.PostedFile;
 				binaryImagedata = new byte[selectedFile.ContentLength];
 				selectedFile.InputStream.Read(binaryImagedata,0,selectedFile.ContentLength);
-				Session.Add("Image",binaryImagedata); 
+				Session.Remove("Image");
                 
 				lblImage.Text = selectedFile.FileName.ToString();
 				lblImageType.Text = selectedFile.ContentType;
 				Message +=validation(selectedFile); 
+				if (Message == "")
+					Session.Add("Image",binaryImagedata);
 			}
 			catch
 			{
@@ -236,13 +239,14 @@ namespace prjstart
 
 			if ( selectedFile.ContentType.ToLower() != "image/gif" &&
 				selectedFile.ContentType.ToLower()!= "image/jpg" &&
+				selectedFile.ContentType.ToLower()!= "image/jpeg" &&
 				selectedFile.ContentType.ToLower() != "image/pjpeg")
 				message+="Invalid filetype<BR>";
 
 			System.Drawing.Image img;
 			img = System.Drawing.Image.FromStream(new MemoryStream(binaryImagedata));
 			
-			if (img.Height > 3000 && img.Width > 3000)
+			if (img.Height > 3000 || img.Width > 3000)
 				message+="Invalid Image Size<BR>";
 			return message;
 		}
@@ -283,7 +287,7 @@ namespace prjstart
 
 				if (chkimgupload() && validcontrols())
 				{
-					myConn3 = new SqlConnection("initial catalog=prjstart;user id=sa;password=;server=localhost");
+					myConn3 = new SqlConnection(System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"]);
 					myConn3.Open();
 					SqlCommand myCommand = new SqlCommand("addproducts",myConn3);
 					myCommand.CommandType = CommandType.StoredProcedure;
@@ -312,6 +316,7 @@ namespace prjstart
 			catch (Exception ex)
 			{
 				Console.WriteLine(ex.Message);	
+				Messg.Text="Saving the product failed";
 			}
 			finally
 			{

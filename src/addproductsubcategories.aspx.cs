@@ -62,6 +62,7 @@ namespace prjstart
 					// Bind resultset with dropdown														
 					cmbCategoryName.DataSource = objdr;
 					cmbCategoryName.DataBind();
+					objdr.Close();
 					cmbCategoryName.Items.Insert(0,"---Select---");						
 					if (strMode.CompareTo("Edit") == 0)
 					{
@@ -194,7 +195,7 @@ namespace prjstart
 			if (validation())
 			{
                 adminfunctions ad=new adminfunctions();
-				string subcatsucess =ad.addproductsubcategories(cmbCategoryName.SelectedIndex.ToString(),txtSubCategoryName.Text);
+				string subcatsucess =ad.addproductsubcategories(cmbCategoryName.SelectedItem.Value,txtSubCategoryName.Text);
                 string id;
 				string url;
 				if(subcatsucess!=null)

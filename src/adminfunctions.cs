@@ -29,6 +29,10 @@ namespace prjstart
 			{
 				return e.Message;
 			}
+			finally
+			{
+				cnn.Close();
+			}
 		}
 		public string addproductsubcategories(string Categoryid,string SubCategoryname)
 		{
@@ -55,6 +59,10 @@ namespace prjstart
 			catch(Exception e)
 			{
 				return e.Message;
+			}
+			finally
+			{
+				cnn.Close();
 			}
 		}
 	}

@@ -51,12 +51,17 @@ namespace prjstart.Tests
 			Shop.AddProduct(admin, categoryId, subId, "None", "10", upload: false);
 			Assert.Contains("<script>callme();</script>", admin.Html);
 			Assert.DoesNotContain("ParentCode", admin.Url.Query);
+			Shop.AddProduct(admin, categoryId, subId, "Mislabelled", "10", type: "image/png");
+			Assert.Contains("<script>callme();</script>", admin.Html);
+			Assert.DoesNotContain("ParentCode", admin.Url.Query);
+			Shop.AddProduct(admin, "---Select---", "---Select---", "Unsorted", "10");
+			Assert.Contains("Saving the product failed", admin.Html);
 			admin.Get("WebForm3.aspx");
 			admin.Post("Submit1", file: ("File1", "watch.gif", "image/gif", Shop.Gif));
 			Assert.Contains("watch.gif", admin.Html);
 			Assert.Contains("callerr('Please enter the product code.\\nPlease enter the product name.\\nPlease enter the unit cost.\\n')", admin.Post("cmdOK"));
 
-			string id = Shop.AddProduct(admin, categoryId, subId, "Chrono", "1500");
+			string id = Shop.AddProduct(admin, categoryId, subId, "Chrono", "1500", type: "image/jpeg", image: Shop.Jpeg);
 			Assert.Matches("^\\d+$", id);
 			Assert.Contains("value=\"Chrono\"", admin.Tag("txtProductName"));
 			Assert.Contains("disabled", admin.Tag("txtProductName"));
@@ -97,14 +102,21 @@ namespace prjstart.Tests
 		public void SalesReportIsStoredAsPdf()
 		{
 			string name = Shop.Unique("Reported");
-			Shop.Order(name, "250", 1, out _, out _);
+			string product = Shop.Catalogue(out _, out _, (name, "250"))[0];
+			Shop.Buy(product, 1, out _, out _);
+			Shop.Buy(product, 2, out _, out _);
 
 			var admin = Shop.Admin(out _);
 			admin.Get("DispReport.aspx");
+			string report = Path.Combine(Site.Repo, "c:\\finalreport\\salesreport" + DateTime.Now.ToString("MMddyyyy") + ".pdf");
+			if (File.Exists(report)) File.Delete(report);
+			Directory.CreateDirectory(report); // a folder in its place: the report can't be written
+			try { Assert.Contains("Some error in generating the report", admin.Post("cmdGenerate")); }
+			finally { Directory.Delete(report); }
 			Assert.Contains("Report successfully stored", admin.Post("cmdGenerate"));
-			string pdf = File.ReadAllText(Path.Combine(Site.Repo, "c:\\finalreport\\salesreport" + DateTime.Now.ToString("MMddyyyy") + ".pdf"));
+			string pdf = File.ReadAllText(report);
 			Assert.StartsWith("%PDF-", pdf);
-			Assert.Contains(name, pdf);
+			Assert.Contains(name + "  |  3  |  750", pdf); // both orders in one row
 		}
 
 	}

@@ -11,6 +11,9 @@ namespace prjstart.Tests
 		/// A tiny GIF (1x1), as the product image upload takes it.
 		public static readonly byte[] Gif = Convert.FromBase64String("R0lGODlhAQABAIAAAP///wAAACH5BAEAAAAALAAAAAABAAEAAAICRAEAOw==");
 
+		/// A tiny JPEG (1x1).
+		public static readonly byte[] Jpeg = Convert.FromBase64String("/9j/4AAQSkZJRgABAQAAAQABAAD/2wBDAAgGBgcGBQgHBwcJCQgKDBQNDAsLDBkSEw8UHRofHh0aHBwgJC4nICIsIxwcKDcpLDAxNDQ0Hyc5PTgyPC4zNDL/2wBDAQkJCQwLDBgNDRgyIRwhMjIyMjIyMjIyMjIyMjIyMjIyMjIyMjIyMjIyMjIyMjIyMjIyMjIyMjIyMjIyMjIyMjL/wAARCAABAAEDASIAAhEBAxEB/8QAHwAAAQUBAQEBAQEAAAAAAAAAAAECAwQFBgcICQoL/8QAtRAAAgEDAwIEAwUFBAQAAAF9AQIDAAQRBRIhMUEGE1FhByJxFDKBkaEII0KxwRVS0fAkM2JyggkKFhcYGRolJicoKSo0NTY3ODk6Q0RFRkdISUpTVFVWV1hZWmNkZWZnaGlqc3R1dnd4eXqDhIWGh4iJipKTlJWWl5iZmqKjpKWmp6ipqrKztLW2t7i5usLDxMXGx8jJytLT1NXW19jZ2uHi4+Tl5ufo6erx8vP09fb3+Pn6/8QAHwEAAwEBAQEBAQEBAQAAAAAAAAECAwQFBgcICQoL/8QAtREAAgECBAQDBAcFBAQAAQJ3AAECAxEEBSExBhJBUQdhcRMiMoEIFEKRobHBCSMzUvAVYnLRChYkNOEl8RcYGRomJygpKjU2Nzg5OkNERUZHSElKU1RVVldYWVpjZGVmZ2hpanN0dXZ3eHl6goOEhYaHiImKkpOUlZaXmJmaoqOkpaanqKmqsrO0tba3uLm6wsPExcbHyMnK0tPU1dbX2Nna4uPk5ebn6Onq8vP09fb3+Pn6/9oADAMBAAIRAxEAPwDi6KKK+ZP3E//Z");
+
 		public static string Unique(string prefix) { return prefix + Guid.NewGuid().ToString("N").Substring(0, 8); }
 
 		public static Browser Register(string name, string email, string password)
@@ -63,11 +66,11 @@ namespace prjstart.Tests
 			return Regex.Match(admin.Url.Query, "ParentCode=(\\d+)").Groups[1].Value;
 		}
 
-		/// Uploads the image (unless upload is false), picks category and subcategory, saves; returns the new product's id.
-		public static string AddProduct(Browser admin, string categoryId, string subcategoryId, string name, string cost, string description = "A fine product", bool upload = true)
+		/// Uploads the image (unless upload is false; the GIF unless image is given), picks category and subcategory, saves; returns the new product's id.
+		public static string AddProduct(Browser admin, string categoryId, string subcategoryId, string name, string cost, string description = "A fine product", bool upload = true, string type = "image/gif", byte[] image = null)
 		{
 			admin.Get("WebForm3.aspx");
-			if (upload) admin.Post("Submit1", file: ("File1", "product.gif", "image/gif", Gif));
+			if (upload) admin.Post("Submit1", file: ("File1", "product." + type.Substring(6), type, image ?? Gif));
 			admin.Post(null, new Dictionary<string, string> { ["cmbCategoryName"] = categoryId }, eventTarget: "cmbCategoryName");
 			admin.Post("cmdOK", new Dictionary<string, string> {
 				["txtProductCode"] = "M-" + name, ["txtProductName"] = name, ["txtunitcost"] = cost,
@@ -78,9 +81,14 @@ namespace prjstart.Tests
 		/// A new customer's order, paid by card, of a new product; returns the order number.
 		public static string Order(string product, string cost, int quantity, out Browser customer, out string email)
 		{
-			var ids = Catalogue(out _, out _, (product, cost));
+			return Buy(Catalogue(out _, out _, (product, cost))[0], quantity, out customer, out email);
+		}
+
+		/// A new customer's order, paid by card, of the given product; returns the order number.
+		public static string Buy(string productId, int quantity, out Browser customer, out string email)
+		{
 			customer = Customer(out email);
-			for (int i = 0; i < quantity; i++) customer.Get("addtocart.aspx?productID=" + ids[0]);
+			for (int i = 0; i < quantity; i++) customer.Get("addtocart.aspx?productID=" + productId);
 			customer.Get("CheckOutpage.aspx");
 			return Regex.Match(Pay(customer, "Visa", "4111111111111111"), "order number is (\\d+)").Groups[1].Value;
 		}

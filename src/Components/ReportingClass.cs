@@ -26,7 +26,7 @@ namespace prjstart.Components
 		private string _saveTo = "";
 		private string _date = "";
 		private string _exportPath = "";
-		private string connString = "server=localhost;uid=sa;pwd=;database=prjstart";
+		private string connString = System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"];
 
 
 		private SqlConnection conn;
@@ -51,6 +51,7 @@ namespace prjstart.Components
 			catch(Exception ex)
 			{
 				Console.WriteLine(ex.Message.ToString());
+				return "";
 			}
 			return "Report successfully stored in C:\finalreports folder";
 		}
@@ -77,6 +78,7 @@ namespace prjstart.Components
 			catch(Exception ex)
 			{
 				Console.WriteLine(ex.Message);
+				throw;
 			}
 		}
 
