@@ -96,11 +96,17 @@ namespace prjstart
 			string finalstr="select finalamount = SUM(unitcost * quantity)from orderdetails sc where orderid=@orderid";
 			SqlCommand cmd = new SqlCommand(finalstr,cnn);
 			cmd.Parameters.Add(new SqlParameter("@orderid", getcartidfortotal == null ? "" : getcartidfortotal));
-			cnn.Open();
-			SqlDataReader dr = cmd.ExecuteReader();
-			while(dr.Read())
-				FinalAmount=dr["finalamount"].ToString();
-			cnn.Close();
+			try
+			{
+				cnn.Open();
+				SqlDataReader dr = cmd.ExecuteReader();
+				while(dr.Read())
+					FinalAmount=dr["finalamount"].ToString();
+			}
+			finally
+			{
+				cnn.Close();
+			}
 			return FinalAmount;
 		}
 	}

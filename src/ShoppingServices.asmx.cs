@@ -48,26 +48,33 @@ namespace prjstart
 			string s="Select customerid from employees where emailaddress =@emailaddress";
 			SqlCommand comn=new SqlCommand(s,conn);
 			comn.Parameters.Add(new SqlParameter("@emailaddress",emailaddress == null ? "" : emailaddress));
-			conn.Open();
-			SqlDataReader mydr=comn.ExecuteReader();
-			while(mydr.Read())
-				cusid = mydr.GetInt32(0);
-			if(Convert.ToInt32(cusid)==0)
-				throw new Exception("Invalid email address");
-			mydr.Close();
-			string strsql="Select pr.modelname,Convert(char(10),coo.orderdate,110)orderdate,"+
-			"Convert(char(10),coo.shipdate,110)shipdate,"+
-			"od.quantity,od.unitcost,subtotal=od.quantity * od.unitcost from "+
-			"checkoutorders coo,orderdetails od,products pr where "+
-			"pr.productid =od.productid  and "+
-			"coo.orderid = od.orderid and coo.customerid =@customerid and "+
-			"od.orderid =@orderid";
-			SqlDataAdapter mydataadapter=new SqlDataAdapter(strsql,conn);
-			mydataadapter.SelectCommand.Parameters.Add(new SqlParameter("@customerid",cusid));
-			mydataadapter.SelectCommand.Parameters.Add(new SqlParameter("@orderid",orderid));
-			DataTable mytable=new DataTable("CheckStatus");
-			mydataadapter.Fill(mytable);
-			return mytable;
+			try
+			{
+				conn.Open();
+				SqlDataReader mydr=comn.ExecuteReader();
+				while(mydr.Read())
+					cusid = mydr.GetInt32(0);
+				if(Convert.ToInt32(cusid)==0)
+					throw new Exception("Invalid email address");
+				mydr.Close();
+				string strsql="Select pr.modelname,Convert(char(10),coo.orderdate,110)orderdate,"+
+				"Convert(char(10),coo.shipdate,110)shipdate,"+
+				"od.quantity,od.unitcost,subtotal=od.quantity * od.unitcost from "+
+				"checkoutorders coo,orderdetails od,products pr where "+
+				"pr.productid =od.productid  and "+
+				"coo.orderid = od.orderid and coo.customerid =@customerid and "+
+				"od.orderid =@orderid";
+				SqlDataAdapter mydataadapter=new SqlDataAdapter(strsql,conn);
+				mydataadapter.SelectCommand.Parameters.Add(new SqlParameter("@customerid",cusid));
+				mydataadapter.SelectCommand.Parameters.Add(new SqlParameter("@orderid",orderid));
+				DataTable mytable=new DataTable("CheckStatus");
+				mydataadapter.Fill(mytable);
+				return mytable;
+			}
+			finally
+			{
+				conn.Close();
+			}
 
 		}
 

@@ -41,10 +41,10 @@ namespace prjstart
 			string intProductId = Convert.ToString(Request.Params["productid"]);
 			
 			Session["prdid"]=intProductId;
-			lblProductName.Text = "Thanks for recommending "+strProductName+" to your friend";
+			lblProductName.Text = "Thanks for recommending "+Server.HtmlEncode(strProductName)+" to your friend";
 			lblTitle.Text = "                   The Recommend to a friend page allows you to send album/book/Jewellery recommendations to your friends and relatives (All fields with * are mandatory to add a new friend).Once you complete either of these, you can click the Recommend button to confirm your selection";
 			txtMailServer.Text = System.Configuration.ConfigurationSettings.AppSettings["MailServer"];
-			string strlink="http://localhost/prjstart/productdetails.aspx?productId=" + intProductId;
+			string strlink=new Uri(Request.Url, "productdetails.aspx?productId=" + intProductId).ToString();
 			string strMessage = "Greetings!! From Emall .Your friend  "+txtYourName.Text+" has sent you the the following link.Please do visit the site for we have a vareity of things in store for you";
 			txtMessage.Text=strMessage+" "+strlink;
 			

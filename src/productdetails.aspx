@@ -7,7 +7,7 @@
 <uc:header runat="server" />
 <table><tr><td valign="top"><uc:usermenu runat="server" /></td><td valign="top">
 <asp:DataList id="dsProductlist" runat="server">
-<ItemTemplate><img src='getImage.aspx?ID=<%# Eval("productid") %>&ThumbNail=1' alt='<%# Eval("imagename") %>'><br>
+<ItemTemplate><img src='getImage.aspx?ID=<%# Eval("productid") %>' alt='<%# Eval("imagename") %>'><br>
 Model: <%# Eval("modelname") %><br>Model number: <%# Eval("modelnumber") %><br>
 Brand: <%# Eval("categorysubname") %><br>Price: Rs <%# Eval("unitcost") %><br><%# Eval("description") %><br>
 <a href='addtocart.aspx?productID=<%# Eval("productid") %>'>Add to cart</a> |

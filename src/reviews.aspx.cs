@@ -235,6 +235,10 @@ namespace prjstart {
 			{
 				Console.WriteLine(ex.Message);
 			}
+			finally
+			{
+				con.Close();
+			}
 		}
 
 		private void cmdnew_Click(object sender, System.EventArgs e) {

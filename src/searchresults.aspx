@@ -7,7 +7,7 @@
 <table><tr><td valign="top"><uc:usermenu runat="server" /></td><td valign="top">
 Results for <asp:TextBox id="txtHidden" ReadOnly="true" runat="server" />: <asp:Label id="lblMessage" runat="server" />
 <asp:DataList id="dsSearchResults" runat="server">
-<ItemTemplate><a href='productdetails.aspx?productID=<%# Eval("productid") %>'><img src='getImage.aspx?ID=<%# Eval("productid") %>' alt='<%# Eval("imagename") %>'>
+<ItemTemplate><a href='productdetails.aspx?productID=<%# Eval("productid") %>'><img src='getImage.aspx?ID=<%# Eval("productid") %>&ThumbNail=1' alt='<%# Eval("imagename") %>'>
 <%# Eval("modelname") %></a> Rs <%# Eval("unitcost") %></ItemTemplate>
 </asp:DataList></td></tr></table>
 </form></body></html>

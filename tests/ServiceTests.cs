@@ -40,7 +40,8 @@ namespace prjstart.Tests
 		{
 			var ids = Shop.Catalogue(out _, out _, (Shop.Unique("Gift"), "20"));
 			var b = new Browser();
-			b.Get("email.aspx?productid=" + ids[0] + "&productname=Gift");
+			b.Get("http://127.0.0.1/prjstart/email.aspx?productid=" + ids[0] + "&productname=Salt%20%26%20Pepper");
+			Assert.Contains("Thanks for recommending Salt &amp; Pepper", b.Html);
 			Assert.Contains("open('Please enter your name.\\nPlease enter your email ID.\\nPlease enter your subject.\\nPlease enter your freinds email id.\\n')", b.Post("cmdRecommend"));
 
 			var listener = new TcpListener(IPAddress.Loopback, 25);
@@ -53,7 +54,7 @@ namespace prjstart.Tests
 			Assert.Matches("MAIL FROM: ?<sam@example.com>", mail.Result);
 			Assert.Matches("RCPT TO: ?<friend@example.com>", mail.Result);
 			Assert.Contains("Subject: Look at this", mail.Result);
-			Assert.Contains("productdetails.aspx?productId=" + ids[0], mail.Result);
+			Assert.Contains("http://127.0.0.1/prjstart/productdetails.aspx?productId=" + ids[0], mail.Result);
 			b.Post("Button1");
 			Assert.Contains("productdetails.aspx?productId=" + ids[0], b.Url.ToString());
 		}
@@ -85,13 +86,13 @@ namespace prjstart.Tests
 		{
 			var ids = Shop.Catalogue(out _, out _, (Shop.Unique("Pictured"), "20"));
 			var http = new HttpClient();
-			var thumb = http.GetAsync(Site.Root + "getImage.aspx?ID=" + ids[0]).Result;
+			var thumb = http.GetAsync(Site.Root + "getImage.aspx?ID=" + ids[0] + "&ThumbNail=1").Result;
 			Assert.Equal("image/gif", thumb.Content.Headers.ContentType.MediaType);
 			byte[] gif = thumb.Content.ReadAsByteArrayAsync().Result;
 			Assert.Equal("GIF", Encoding.ASCII.GetString(gif, 0, 3));
 			Assert.Equal(100, BitConverter.ToUInt16(gif, 6));
 			Assert.Equal(100, BitConverter.ToUInt16(gif, 8));
-			Assert.Equal(Shop.Gif, http.GetByteArrayAsync(Site.Root + "getImage.aspx?ID=" + ids[0] + "&ThumbNail=1").Result);
+			Assert.Equal(Shop.Gif, http.GetByteArrayAsync(Site.Root + "getImage.aspx?ID=" + ids[0]).Result);
 		}
 
 		/// A small SMTP listener: answers one client and returns the whole dialogue it sent.

@@ -38,8 +38,9 @@ namespace Articles {
 			Response.Clear();
 			Response.ContentType = dr["ImageType"].ToString();
 			byte[] MyData5 = (byte[])dr["Images"];
+			dr.Close();
 
-			if (Request.QueryString["ThumbNail"] == null) {
+			if (Request.QueryString["ThumbNail"] != null) {
 				MemoryStream mstream = new MemoryStream();
 				Image img = Image.FromStream(new MemoryStream(MyData5));
 				// The output is always exactly 100 by 100, so aspect ratio is not kept. For
@@ -55,6 +56,8 @@ namespace Articles {
 				mstream.Read(ImageBytes, 0, System.Convert.ToInt32(mstream.Length));
 				
 				Response.BinaryWrite(ImageBytes);
+				thumb.Dispose();
+				img.Dispose();
 			} else {
 				Response.BinaryWrite(MyData5);				
 			}
