@@ -32,10 +32,10 @@ namespace prjstart
 		{
 			
 			// Put user code to initialize the page here
-			if(Session["fullname"].ToString()=="admin")
+			if(Convert.ToString(Session["fullname"])=="admin")
 				Welcomemsg.Text = "Welcome "  + Session["fullname"].ToString() ;
 			
-			if(Session["result"].ToString()=="Password Changed")
+			if(Convert.ToString(Session["result"])=="Password Changed")
 				Welcomemsg.Text = "Password Changed";
 			objCon=new SqlConnection(ConfigurationSettings.AppSettings["ConnectionString"]);
 			

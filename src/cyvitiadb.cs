@@ -14,14 +14,15 @@ namespace prjstart
 				}
 				else
 				{
-					if(context.Request.Cookies["vijaycookie"] !=null)
+					Guid tempCartId;
+					if(context.Request.Cookies["vijaycookie"] !=null && Guid.TryParse(context.Request.Cookies["vijaycookie"].Value, out tempCartId))
 					{
 						return context.Request.Cookies["vijaycookie"].Value;
 					}
 				
 					else
 					{
-						Guid tempCartId=Guid.NewGuid();
+						tempCartId=Guid.NewGuid();
 						context.Response.Cookies["vijaycookie"].Value=tempCartId.ToString();
 						return tempCartId.ToString();
 					}

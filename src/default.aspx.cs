@@ -20,10 +20,10 @@ namespace prjstart
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			// Put user code to initialize the page here
-			if(Session["fullname"].ToString()=="admin")
+			if(Convert.ToString(Session["fullname"])=="admin")
 				Response.Redirect("adminpage.aspx");
 			else
-				lblCustomize.Text=" Hi "+Session["fullname"].ToString() +" ready to go on a Shopping spree??";
+				lblCustomize.Text=" Hi "+Convert.ToString(Session["fullname"]) +" ready to go on a Shopping spree??";
 		}
 
 		#region Web Form Designer generated code

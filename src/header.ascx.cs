@@ -51,7 +51,7 @@ namespace prjstart{
 
 		/// <summary>
 		/// The search term reaches searchresults.aspx through the session, not the query string.
-		/// That page reads Session["search"] and throws if it was never set.
+		/// That page reads Session["search"] and lists every product if it was never set.
 		/// </summary>
 		private void cmdGo_Click(object sender, System.EventArgs e) {
 

@@ -20,9 +20,8 @@ namespace prjstart {
 
 		private void Page_Load(object Sender, System.EventArgs E) {
 			Session["fullname"]="";
-			// Throws outside the try when no search was made first, because Session["search"] is
-			// then null.
-			txtHidden.Text=Session["search"].ToString();
+			// Empty when no search was made first, which then matches every product.
+			txtHidden.Text=Convert.ToString(Session["search"]);
 	
 			SqlConnection con = new SqlConnection(ConfigurationSettings.AppSettings["ConnectionString"]);
 		

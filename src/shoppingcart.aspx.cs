@@ -50,6 +50,8 @@ namespace prjstart
 			countitems.Parameters.Add(new System.Data.SqlClient.SqlParameter("@cartid", popdata == null ? "" : popdata));
 
 			System.Data.SqlClient.SqlDataReader mydr = countitems.ExecuteReader();
+			if(mydr.Read() && mydr.GetInt32(0) == 0)
+				mydr = null;
 
 			myconn.Close();
 			return mydr;

@@ -50,13 +50,16 @@ namespace prjstart.Tests
 			Assert.Contains(" Hi Lalit ready to go on a Shopping spree??", Shop.Login(b, email, "right", remember: true));
 			Assert.EndsWith("default.aspx", b.Url.AbsolutePath);
 			Assert.True(b.Cookies.GetCookies(new System.Uri(Site.Root))["fullname"].Expires > System.DateTime.Now.AddDays(27));
+			Assert.Contains("ready to go on a Shopping spree??", b.Reopened().Get("default.aspx"));
 		}
 
 		[Fact]
 		public void AdminLandsOnTheAdminPage()
 		{
-			var admin = Shop.Admin(out _);
+			var admin = Shop.Admin(out string email);
 			Assert.Contains("Welcome admin", admin.Html);
+			Shop.Login(admin, email, "adminpass", remember: true);
+			Assert.Contains("Add category", admin.Reopened().Get("adminpage.aspx"));
 		}
 
 		[Fact]

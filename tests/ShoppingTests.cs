@@ -40,6 +40,7 @@ namespace prjstart.Tests
 			Assert.Contains(name, b.Html);
 			b.Post(HeaderPrefix(b.Html) + "cmdGo", new Dictionary<string, string> { [HeaderPrefix(b.Html) + "txtSearch"] = "no such thing" });
 			Assert.Contains("Sorry Results not found", b.Html);
+			Assert.Contains("results found", new Browser().Get("searchresults.aspx"));
 		}
 
 		[Fact]
@@ -62,6 +63,19 @@ namespace prjstart.Tests
 			b.Post("cmdUpdate", new Dictionary<string, string> { [names[1].Replace("txtQuantity", "chkRemove")] = "on" });
 			Assert.Contains("Grand Total  Rs 300", b.Html);
 			Assert.Equal(new[] { "3" }, Quantities(b));
+		}
+
+		[Fact]
+		public void CartCookieNamingACustomerGetsANewCart()
+		{
+			var ids = Shop.Catalogue(out _, out _, (Shop.Unique("Kept"), "10"));
+			var admin = Shop.Admin(out _);
+			string id = Regex.Match(admin.Html, "changepassword.aspx\\?identity=(\\d+)").Groups[1].Value;
+			admin.Get("addtocart.aspx?productID=" + ids[0]);
+			Assert.Contains("Grand Total  Rs 10", admin.Html);
+			var b = new Browser();
+			b.Cookies.Add(new System.Uri(Site.Root), new System.Net.Cookie("vijaycookie", id));
+			Assert.Contains("You have no items in your cart", b.Get("ShoppingCart1.aspx"));
 		}
 
 		[Fact]

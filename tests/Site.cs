@@ -98,6 +98,14 @@ namespace prjstart.Tests
 			return Send(new HttpRequestMessage(HttpMethod.Post, new Uri(Url, action)) { Content = content });
 		}
 
+		/// The same browser opened again: only the cookies that outlive the browser session remain.
+		public Browser Reopened()
+		{
+			var b = new Browser();
+			foreach (Cookie c in Cookies.GetAllCookies()) if (c.Expires != DateTime.MinValue) b.Cookies.Add(c);
+			return b;
+		}
+
 		/// The input tag of the given name, as the page rendered it.
 		public string Tag(string name)
 		{

@@ -68,9 +68,15 @@ namespace prjstart.Components
 			SqlParameter orderidparam=new SqlParameter("@orderid",SqlDbType.Int,4);
 			orderidparam.Direction=ParameterDirection.Output;
 			cmd.Parameters.Add(orderidparam);
-			cnn.Open();
-			cmd.ExecuteNonQuery();
-			cnn.Close();
+			try
+			{
+				cnn.Open();
+				cmd.ExecuteNonQuery();
+			}
+			finally
+			{
+				cnn.Close();
+			}
 			return (int)orderidparam.Value;
 		}
 		public DateTime Calculateshippingdate(string customerid,string cartid)

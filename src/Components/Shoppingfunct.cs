@@ -16,14 +16,15 @@ namespace prjstart.Components
 			}
 			else
 			{
-				if (context.Request.Cookies["ShoppingCart"] != null)
+				Guid tempCartId;
+				if (context.Request.Cookies["ShoppingCart"] != null && Guid.TryParse(context.Request.Cookies["ShoppingCart"].Value, out tempCartId))
 				{
 			
 					return context.Request.Cookies["ShoppingCart"].Value;
 				}
 				else
 				{
-					Guid tempCartId = Guid.NewGuid();
+					tempCartId = Guid.NewGuid();
 					context.Response.Cookies["ShoppingCart"].Value = tempCartId.ToString();
 					return tempCartId.ToString();
 				}
@@ -40,9 +41,15 @@ namespace prjstart.Components
 			SqlParameter myParm2 = new SqlParameter("@NewCartId", SqlDbType.Int,50);
 			myParm2.Value=newCartId;
 			cmd.Parameters.Add(myParm2);   
-			cnn.Open();
-			cmd.ExecuteNonQuery();
-			cnn.Close();
+			try
+			{
+				cnn.Open();
+				cmd.ExecuteNonQuery();
+			}
+			finally
+			{
+				cnn.Close();
+			}
 		}
 		public void additem(string cartid,int productid,int quantity)
 		{
@@ -68,6 +75,10 @@ namespace prjstart.Components
 			{
 				Console.WriteLine(ex.Message);
 			}
+			finally
+			{
+				cnn.Close();
+			}
 		}
 		public DataSet fillshoppinggrid(string id)
 		{
@@ -86,11 +97,17 @@ namespace prjstart.Components
 			string finalstr="select finalamount = SUM(pr.unitcost * sc.quantity)from products pr,shoppingcart sc where pr.productid =sc.productid and sc.cartid=@cartid";
 			SqlCommand cmd = new SqlCommand(finalstr,cnn);
 			cmd.Parameters.Add(new SqlParameter("@cartid", getcartidfortotal == null ? "" : getcartidfortotal));
-			cnn.Open();
-			SqlDataReader dr = cmd.ExecuteReader();
-			while(dr.Read())
-				FinalAmount=dr["finalamount"].ToString();
-			cnn.Close();
+			try
+			{
+				cnn.Open();
+				SqlDataReader dr = cmd.ExecuteReader();
+				while(dr.Read())
+					FinalAmount=dr["finalamount"].ToString();
+			}
+			finally
+			{
+				cnn.Close();
+			}
 			return FinalAmount;
 		}
 		public void RemoveItem(string cartid,int productid)
@@ -100,9 +117,15 @@ namespace prjstart.Components
 			SqlCommand cmd = new SqlCommand(strsql,cnn);
 			cmd.Parameters.Add(new SqlParameter("@cartid", cartid == null ? "" : cartid));
 			cmd.Parameters.Add("@productid",SqlDbType.Int).Value=productid;
-			cnn.Open();
-			cmd.ExecuteNonQuery();
-		    cnn.Close();
+			try
+			{
+				cnn.Open();
+				cmd.ExecuteNonQuery();
+			}
+			finally
+			{
+				cnn.Close();
+			}
 		}
 		public void UpdateItem(string cartid,int productid,int quantity)
 		{
@@ -115,9 +138,15 @@ namespace prjstart.Components
 			cmd.Parameters.Add("@quantity",SqlDbType.Int).Value=quantity;
 			cmd.Parameters.Add(new SqlParameter("@cartid", cartid == null ? "" : cartid));
 			cmd.Parameters.Add("@productid",SqlDbType.Int).Value=productid;
-			cnn.Open();
-			cmd.ExecuteNonQuery();
-			cnn.Close();
+			try
+			{
+				cnn.Open();
+				cmd.ExecuteNonQuery();
+			}
+			finally
+			{
+				cnn.Close();
+			}
 		}
 	}
 }
