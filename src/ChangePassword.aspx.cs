@@ -82,6 +82,11 @@ namespace prjstart
 				catch(Exception ex)
 				{
 					Console.WriteLine(ex.Message);
+					lblError.Text="Password not changed";
+				}
+				finally
+				{
+					objcon.Close();
 				}
 			}
 		}

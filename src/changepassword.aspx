@@ -6,4 +6,5 @@
 New password <asp:TextBox id="txtPassword" TextMode="Password" runat="server" /><br>
 Confirm password <asp:TextBox id="txtConfirm" TextMode="Password" runat="server" /><br>
 <asp:Button id="cmdChange" Text="Change" runat="server" />
+<asp:Label id="lblError" runat="server" />
 </form></body></html>

@@ -34,6 +34,10 @@ namespace prjstart
 			{
 				return e.Message;
 			}
+			finally
+			{
+				cnn.Close();
+			}
 		}
 		public Employee getemployeedetail(int userid)
 		{
@@ -52,9 +56,15 @@ namespace prjstart
 			SqlParameter password=new SqlParameter("@Password",SqlDbType.NVarChar,50);
 			password.Direction=ParameterDirection.Output;
 			cmd.Parameters.Add(password);
-			cnn.Open();
-			cmd.ExecuteNonQuery();
-			cnn.Close();
+			try
+			{
+				cnn.Open();
+				cmd.ExecuteNonQuery();
+			}
+			finally
+			{
+				cnn.Close();
+			}
 			Employee emp = new Employee();
 			emp.FullName=(string)fname.Value;
 			emp.Email=(string)email.Value;
@@ -75,9 +85,15 @@ namespace prjstart
 			SqlParameter onlyemail=new SqlParameter("@CustomerID",SqlDbType.Int,4);
 			onlyemail.Direction=ParameterDirection.Output;
 			cmd.Parameters.Add(onlyemail);
-			cnn.Open();
-			cmd.ExecuteNonQuery();
-			cnn.Close();
+			try
+			{
+				cnn.Open();
+				cmd.ExecuteNonQuery();
+			}
+			finally
+			{
+				cnn.Close();
+			}
 			int userid=(int)onlyemail.Value;
 			if(userid==0)
 			{

@@ -112,8 +112,8 @@ namespace prjstart {
 		}//end of function
 				
 		/// <summary>
-		/// Returns false only when a single row matches both the full name and the email. The same
-		/// name with another email passes.
+		/// Returns false when a row matches both the full name and the email, or when the check
+		/// fails. The same name with another email passes.
 		/// </summary>
 		private bool  duplicateuser()
 		{
@@ -136,11 +136,13 @@ namespace prjstart {
 					RegisterStartupScript("popup","<script>ShowMessage(\"the username or email id has already been taken.Please select some other\");</script>");
 					message = false;
 				}
+				myReader.Close();
 				
 			}
 			catch(Exception es)
 			{
 				Console.WriteLine(es.Message.ToString());
+				message = false;
 			}
 			return(message);
 			
