@@ -54,7 +54,7 @@ namespace prjstart
 				SqlDataReader mydr=comn.ExecuteReader();
 				while(mydr.Read())
 					cusid = mydr.GetInt32(0);
-				if(Convert.ToInt32(cusid)==0)
+				if(cusid==0)
 					throw new Exception("Invalid email address");
 				mydr.Close();
 				string strsql="Select pr.modelname,Convert(char(10),coo.orderdate,110)orderdate,"+

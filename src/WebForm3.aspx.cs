@@ -55,12 +55,12 @@ namespace prjstart
 				if (Request.QueryString.Count > 0)
 				{
 					if (Request.QueryString["ParentCode"].CompareTo(null)== 1)
-						strproductid = Request.QueryString["ParentCode"].ToString();
+						strproductid = Request.QueryString["ParentCode"];
 					else
 						strproductid = "";
 
 					if (Request.QueryString["Mode"].CompareTo(null)== 1)
-						strMode = Request.QueryString["Mode"].ToString();
+						strMode = Request.QueryString["Mode"];
 					else
 						strMode = "Add";
 				}
@@ -217,7 +217,7 @@ namespace prjstart
 				selectedFile.InputStream.Read(binaryImagedata,0,selectedFile.ContentLength);
 				Session.Remove("Image");
                 
-				lblImage.Text = selectedFile.FileName.ToString();
+				lblImage.Text = selectedFile.FileName;
 				lblImageType.Text = selectedFile.ContentType;
 				Message +=validation(selectedFile); 
 				if (Message == "")
@@ -448,7 +448,7 @@ namespace prjstart
 			}
 			catch (Exception ex)
 			{
-				Console.WriteLine(ex.Message.ToString());
+				Console.WriteLine(ex.Message);
 			}
 		}
 
@@ -461,7 +461,7 @@ namespace prjstart
 			}
 					catch (Exception ex)
 			{
-				Console.WriteLine(ex.Message.ToString());
+				Console.WriteLine(ex.Message);
 			}
 		}
 

@@ -40,8 +40,8 @@ namespace prjstart
 				// get passed parameters
 				if (Request.QueryString.Count > 0) 
 				{
-					if (Request.QueryString["ParentCode"].CompareTo(null) == 1) strcatid = Request.QueryString["ParentCode"].ToString(); else strcatid = "";
-					if (Request.QueryString["Mode"].CompareTo(null) == 1) strMode = Request.QueryString["Mode"].ToString(); else strMode = "Add";
+					if (Request.QueryString["ParentCode"].CompareTo(null) == 1) strcatid = Request.QueryString["ParentCode"]; else strcatid = "";
+					if (Request.QueryString["Mode"].CompareTo(null) == 1) strMode = Request.QueryString["Mode"]; else strMode = "Add";
 				}
 				else
 				{
@@ -230,7 +230,7 @@ namespace prjstart
 			}
 			catch(Exception exx)
 			{
-				Console.WriteLine(exx.Message.ToString());
+				Console.WriteLine(exx.Message);
 			}
 		}
 		private void DropDownList1_SelectedIndexChanged(object sender, System.EventArgs e)

@@ -22,8 +22,7 @@ namespace prjstart
 				cnn.Open();
 				cmd.ExecuteNonQuery();
 				cnn.Close();
-				string CategoryID= (string)param.Value;
-				return CategoryID;
+				return (string)param.Value;
 			}
 			catch(Exception e)
 			{
@@ -53,8 +52,7 @@ namespace prjstart
 				cnn.Open();
 				cmd.ExecuteNonQuery();
 				cnn.Close();
-				string CategoryID= (string)param.Value;
-				return CategoryID;
+				return (string)param.Value;
 			}
 			catch(Exception e)
 			{

@@ -27,8 +27,7 @@ namespace prjstart
 				cnn.Open();
 				cmd.ExecuteNonQuery();
 				cnn.Close();
-				string CustomerID= (string)param.Value;
-				return CustomerID;
+				return (string)param.Value;
 			}
 			catch(Exception e)
 			{

@@ -83,7 +83,6 @@ namespace prjstart {
 			}
 			if(email.Text.CompareTo("")==1)
 			{
-				string ss=email.Text;
 				RegisterClientScriptBlock("email","<script>checkemailid(em);</script>");
 			}
 			// A non-empty message string means at least one check failed, so the popup is only

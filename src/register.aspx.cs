@@ -141,7 +141,7 @@ namespace prjstart {
 			}
 			catch(Exception es)
 			{
-				Console.WriteLine(es.Message.ToString());
+				Console.WriteLine(es.Message);
 				message = false;
 			}
 			return(message);

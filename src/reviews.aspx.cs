@@ -51,12 +51,12 @@ namespace prjstart {
 					// parameter is present. When it is absent, the call throws, the catch below
 					// ends processing, and neither Edit nor Add runs.
 					if (Request.QueryString["ParentCode"].CompareTo(null) == 1 ) 
-						strproductid = Request.QueryString["ParentCode"].ToString();
+						strproductid = Request.QueryString["ParentCode"];
 					else
 						strproductid = "";
 					
 					if (Request.QueryString["Mode"].CompareTo(null) == 1 )
-						strMode = Request.QueryString["Mode"].ToString();
+						strMode = Request.QueryString["Mode"];
 					else 
 						strMode = "Add";						
 				}
@@ -254,7 +254,7 @@ namespace prjstart {
 			}
 			catch(System.Exception ex)
 			{
-				Console.WriteLine(ex.Message.ToString());
+				Console.WriteLine(ex.Message);
 			}
 		}
 

@@ -50,7 +50,7 @@ namespace prjstart.Components
 			}
 			catch(Exception ex)
 			{
-				Console.WriteLine(ex.Message.ToString());
+				Console.WriteLine(ex.Message);
 				return "";
 			}
 			return "Report successfully stored in C:\finalreports folder";
