@@ -167,9 +167,9 @@ namespace prjstart
 			SqlDataAdapter myCommand = new SqlDataAdapter(strsql,myConn2);
 			
 			DataSet myds = new DataSet();
-			myCommand.Fill(myds,"zzz");
+			myCommand.Fill(myds,"productsubcategory");
 
-			cmbSubCategoryName.DataSource = myds.Tables["zzz"].DefaultView;
+			cmbSubCategoryName.DataSource = myds.Tables["productsubcategory"].DefaultView;
 			cmbSubCategoryName.DataBind();
 			cmbSubCategoryName.Items.Insert(0,"---Select---");
 
@@ -424,9 +424,9 @@ namespace prjstart
 				myCommand.SelectCommand.Parameters.Add(new SqlParameter("@categoryid", cmbCategoryName.SelectedItem.Value));
 
 				DataSet myds = new DataSet();
-				myCommand.Fill(myds,"zzz");
+				myCommand.Fill(myds,"productsubcategory");
 
-				cmbSubCategoryName.DataSource = myds.Tables["zzz"].DefaultView;
+				cmbSubCategoryName.DataSource = myds.Tables["productsubcategory"].DefaultView;
 				cmbSubCategoryName.DataBind();
 				cmbSubCategoryName.Items.Insert(0,"---Select---");
 

@@ -103,9 +103,9 @@ namespace prjstart
 					SmtpMail.Send(message);
 					Response.Redirect("emailsuccessful.aspx");
 				}
-				catch (Exception Y)
+				catch (Exception ex)
 				{
-					Response.Write(Y.Message);
+					Response.Write(ex.Message);
 				}
 			}
 			

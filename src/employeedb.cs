@@ -81,9 +81,9 @@ namespace prjstart
 			SqlParameter para2=new SqlParameter("@Password",SqlDbType.NVarChar,50);
 			para2.Value=password;
 			cmd.Parameters.Add(para2);
-			SqlParameter onlyemail=new SqlParameter("@CustomerID",SqlDbType.Int,4);
-			onlyemail.Direction=ParameterDirection.Output;
-			cmd.Parameters.Add(onlyemail);
+			SqlParameter customerid=new SqlParameter("@CustomerID",SqlDbType.Int,4);
+			customerid.Direction=ParameterDirection.Output;
+			cmd.Parameters.Add(customerid);
 			try
 			{
 				cnn.Open();
@@ -93,7 +93,7 @@ namespace prjstart
 			{
 				cnn.Close();
 			}
-			int userid=(int)onlyemail.Value;
+			int userid=(int)customerid.Value;
 			if(userid==0)
 			{
 				return 0;

@@ -37,12 +37,12 @@ namespace Articles {
 			dr.Read();
 			Response.Clear();
 			Response.ContentType = dr["ImageType"].ToString();
-			byte[] MyData5 = (byte[])dr["Images"];
+			byte[] ImageData = (byte[])dr["Images"];
 			dr.Close();
 
 			if (Request.QueryString["ThumbNail"] != null) {
 				MemoryStream mstream = new MemoryStream();
-				Image img = Image.FromStream(new MemoryStream(MyData5));
+				Image img = Image.FromStream(new MemoryStream(ImageData));
 				// The output is always exactly 100 by 100, so aspect ratio is not kept. For
 				// example, a 400x200 picture is stretched to a square.
 				Image thumb = img.GetThumbnailImage(100, 100, null, System.IntPtr.Zero);				
@@ -59,7 +59,7 @@ namespace Articles {
 				thumb.Dispose();
 				img.Dispose();
 			} else {
-				Response.BinaryWrite(MyData5);				
+				Response.BinaryWrite(ImageData);				
 			}
 
 		}

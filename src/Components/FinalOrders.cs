@@ -9,25 +9,25 @@ namespace prjstart.Components
 		public orderdetails GetOrderDetails(int orderID, string customerID)
 		{
 			SqlConnection cnn=new SqlConnection(System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"]);
-			SqlDataAdapter myComamnd = new SqlDataAdapter("listordersdetail",cnn);
-			myComamnd.SelectCommand.CommandType=CommandType.StoredProcedure;
+			SqlDataAdapter myCommand = new SqlDataAdapter("listordersdetail",cnn);
+			myCommand.SelectCommand.CommandType=CommandType.StoredProcedure;
 			SqlParameter orderidParameter = new SqlParameter("@OrderID",SqlDbType.Int,4);
 			orderidParameter.Value=orderID;
-			myComamnd.SelectCommand.Parameters.Add(orderidParameter);
+			myCommand.SelectCommand.Parameters.Add(orderidParameter);
 			SqlParameter custidparameter=new SqlParameter("@CustomerID",SqlDbType.Int,4);
 			custidparameter.Value=Int32.Parse(customerID);
-			myComamnd.SelectCommand.Parameters.Add(custidparameter);
+			myCommand.SelectCommand.Parameters.Add(custidparameter);
 			SqlParameter ord_date_param=new SqlParameter("@OrderDate",SqlDbType.DateTime,8);
 			ord_date_param.Direction=ParameterDirection.Output;
-			myComamnd.SelectCommand.Parameters.Add(ord_date_param);
+			myCommand.SelectCommand.Parameters.Add(ord_date_param);
 			SqlParameter sh_date_param=new SqlParameter("@ShipDate",SqlDbType.DateTime,8);
 			sh_date_param.Direction=ParameterDirection.Output;
-			myComamnd.SelectCommand.Parameters.Add(sh_date_param);
+			myCommand.SelectCommand.Parameters.Add(sh_date_param);
 			SqlParameter total_amount_pa=new SqlParameter("@OrderTotal",SqlDbType.Money,8);
 			total_amount_pa.Direction=ParameterDirection.Output;
-			myComamnd.SelectCommand.Parameters.Add(total_amount_pa);
+			myCommand.SelectCommand.Parameters.Add(total_amount_pa);
 			DataSet ds = new DataSet();
-			myComamnd.Fill(ds,"OrderItems");
+			myCommand.Fill(ds,"OrderItems");
 			if(sh_date_param.Value !=System.DBNull.Value)
 			{
 				orderdetails myorder= new orderdetails();
