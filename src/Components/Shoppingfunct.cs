@@ -16,15 +16,14 @@ namespace prjstart.Components
 			}
 			else
 			{
-				Guid tempCartId;
-				if (context.Request.Cookies["ShoppingCart"] != null && Guid.TryParse(context.Request.Cookies["ShoppingCart"].Value, out tempCartId))
+				if (context.Request.Cookies["ShoppingCart"] != null)
 				{
 			
 					return context.Request.Cookies["ShoppingCart"].Value;
 				}
 				else
 				{
-					tempCartId = Guid.NewGuid();
+					Guid tempCartId = Guid.NewGuid();
 					context.Response.Cookies["ShoppingCart"].Value = tempCartId.ToString();
 					return tempCartId.ToString();
 				}
