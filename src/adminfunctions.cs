@@ -21,7 +21,6 @@ namespace prjstart
 			{
 				cnn.Open();
 				cmd.ExecuteNonQuery();
-				cnn.Close();
 				return (string)param.Value;
 			}
 			catch(Exception e)
@@ -51,7 +50,6 @@ namespace prjstart
 			{
 				cnn.Open();
 				cmd.ExecuteNonQuery();
-				cnn.Close();
 				return (string)param.Value;
 			}
 			catch(Exception e)

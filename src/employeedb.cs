@@ -26,7 +26,6 @@ namespace prjstart
 			{
 				cnn.Open();
 				cmd.ExecuteNonQuery();
-				cnn.Close();
 				return (string)param.Value;
 			}
 			catch(Exception e)

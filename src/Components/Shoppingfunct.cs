@@ -68,7 +68,6 @@ namespace prjstart.Components
 			{
 				cnn.Open();
 				cmd.ExecuteNonQuery();
-				cnn.Close();
 			}
 			catch(Exception ex)
 			{
